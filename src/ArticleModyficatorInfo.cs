@@ -33,13 +33,9 @@ namespace iPosLib
             return output;
         }
                 
-        /// <summary>
-        /// Returns an ArticleInfo, not an ArticleModyficatorInfo, so modifier keys such as
-        /// article_id or isdefault are dropped on read.
-        /// </summary>
-        public static ArticleInfo Deserialize(string jsonString)
+        public static ArticleModyficatorInfo Deserialize(string jsonString)
         {
-            return JsonConvert.DeserializeObject<ArticleInfo>(jsonString);
+            return JsonConvert.DeserializeObject<ArticleModyficatorInfo>(jsonString);
         }
     }
 }

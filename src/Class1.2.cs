@@ -41,13 +41,9 @@ namespace iPosLib
             return JsonConvert.SerializeObject(this);
         }
 
-        /// <summary>
-        /// This returns a CustomerInfo, not a WaiterInfo, so the JSON is mapped onto CustomerInfo's
-        /// properties.
-        /// </summary>
-        public static CustomerInfo Deserialize(string jsonString)
+        public static WaiterInfo Deserialize(string jsonString)
         {
-            return JsonConvert.DeserializeObject<CustomerInfo>(jsonString);
+            return JsonConvert.DeserializeObject<WaiterInfo>(jsonString);
         }
 
         /// <summary>

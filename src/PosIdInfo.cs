@@ -3,14 +3,10 @@ using Newtonsoft.Json;
 
 namespace iPosLib
 {
-    /// <summary>
-    /// Only public members are written by OptOut, so the private lines list never appears in the
-    /// JSON and is never filled on read.
-    /// </summary>
     [JsonObject(MemberSerialization.OptOut)]
     public class PosIdInfo
     {
-        private List<PosIdInfoLine> lines;
+        public List<PosIdInfoLine> lines;
 
         public string ToJsonString()
         {

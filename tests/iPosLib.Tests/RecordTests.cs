@@ -47,6 +47,21 @@ namespace iPosLib.Tests
         }
 
         [Fact]
+        public void OperatorModifierAndPosIdRoundTripAsTheirOwnType()
+        {
+            WaiterInfo waiter = WaiterInfo.Deserialize(new WaiterInfo { _id = "w1", name = "Ala", card = "C1", passwd = "p", number = 4, manager = true, seeothers = true }.ToJsonString());
+            Assert.Equal(("w1", "Ala", "C1", "p", 4), (waiter._id, waiter.name, waiter.card, waiter.passwd, waiter.number));
+            Assert.Equal((false, true, true), (waiter.waiter, waiter.manager, waiter.seeothers));
+
+            ArticleModyficatorInfo modifier = ArticleModyficatorInfo.Deserialize(new ArticleModyficatorInfo { article_id = "a1", name = "Cukier", price = 0.5m, isdefault = true, article_remote_id = 12 }.ToJsonString());
+            Assert.Equal(("a1", "Cukier", 0.5m, true, 12), (modifier.article_id, modifier.name, modifier.price, modifier.isdefault, modifier.article_remote_id));
+
+            var posIds = new PosIdInfo { lines = new List<PosIdInfoLine> { new PosIdInfoLine { _id = "1", posid = "pos1" }, new PosIdInfoLine { _id = "2", posid = "pos2" } } };
+            PosIdInfo back = PosIdInfo.Deserialize(posIds.saveString("x", "y"));
+            Assert.Equal(new[] { "1:pos1", "2:pos2" }, back.lines.Select(l => l._id + ":" + l.posid));
+        }
+
+        [Fact]
         public void PrintablesGiveTheirIdAndPrintServer()
         {
             IPrintable[] printables =
