@@ -362,7 +362,7 @@ namespace iPosLib
 
         /// <summary>
         /// Creates the document with POST when it has no _id, otherwise updates it with PUT at
-        /// /docs/{_id}. Returns the document id, or null when the request throws.
+        /// /docs/{_id}. Returns the document id, or null when the request fails.
         /// </summary>
         public static string sendDocument(DocInfo document, string server)
         {
@@ -393,18 +393,15 @@ namespace iPosLib
             {
                 response = restClient.Execute<DocInfo>(restRequest);
                 DocInfo retDoc = response.Data;
-                // Unlike the other send methods, retDoc is not null-checked here; an empty or
-                // failed response makes this line throw, and the catch below turns that into a
-                // null return.
-                Trace.WriteLine("Otrzymałem odpowiedź " + retDoc.ToJsonString(), "iPosLib");
+                Trace.WriteLine("Otrzymałem odpowiedź " + retDoc?.ToJsonString(), "iPosLib");
 
-                // For a POST the server assigns the id, so it is read from the response. For a PUT
-                // the caller's own id is returned even if the response body held something else.
+                // For a POST the server assigns the id, so it is read from the response. For an
+                // accepted PUT the caller's own id is returned even if the response body held something else.
                 if (isPost) { 
                     return retDoc._id;
                 } else
                 {
-                    return document._id;
+                    return response.IsSuccessful ? document._id : null;
                 }
             }
             catch (Exception e)

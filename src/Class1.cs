@@ -129,7 +129,7 @@ namespace iPosLib
                 IRestResponse<GroupInfo> response = restClient1.Execute<GroupInfo>(request);
                 var result = response.Data;
 
-                Trace.WriteLine("Otrzymałem odpowiedź " + result.ToJsonString(), "iPosLib");
+                Trace.WriteLine("Otrzymałem odpowiedź " + result?.ToJsonString(), "iPosLib");
 
                 if(result == null)
                 {

@@ -212,8 +212,8 @@ namespace iPosLib
 
         /// <summary>
         /// Uses the same create-or-update rule as groups. For a new invoice it returns the id the
-        /// server assigned. For an update it returns the caller's own _id, whatever the response
-        /// holds. Returns null on an exception.
+        /// server assigned. For an accepted update it returns the caller's own _id, whatever the
+        /// response holds. Returns null on a refused update or an exception.
         /// </summary>
         public static string sendDocument(InvoiceInfo invoice, string server)
         {
@@ -246,7 +246,7 @@ namespace iPosLib
                 IRestResponse<InvoiceInfo> response = restClient1.Execute<InvoiceInfo>(request);
                 var result = response.Data;
 
-                Trace.WriteLine("Otrzymałem odpowiedź " + result.ToJsonString(), "iPosLib");
+                Trace.WriteLine("Otrzymałem odpowiedź " + result?.ToJsonString(), "iPosLib");
 
                 if(isnewdoc)
                 {
@@ -254,7 +254,7 @@ namespace iPosLib
                 }
                 else
                 {
-                   return invoice._id;
+                   return response.IsSuccessful ? invoice._id : null;
                 }
 
 

@@ -99,9 +99,7 @@ namespace iPosLib
                 typInfo = "Dostawa: ";
                 if (customer != null)
                 {
-                    // Checks customer for null but not customer.address, so a customer with no
-                    // address throws here.
-                    typInfo = typInfo + customer.name + " " + customer.address.street;
+                    typInfo = typInfo + customer.name + " " + customer.address?.street;
                 }
             } else if ( type == ((int)DocTypes.WORKER))
             {
@@ -143,8 +141,8 @@ namespace iPosLib
         }
 
         /// <summary>
-        /// Returns the new server id after a POST, the caller's own _id after a PUT, or null when
-        /// an exception is caught.
+        /// Returns the new server id after a POST, the caller's own _id after an accepted PUT, or
+        /// null when the PUT is refused or an exception is caught.
         /// </summary>
         public static string sendDocument(OrderInfo order, String server)
         {
@@ -174,16 +172,14 @@ namespace iPosLib
                 OrderInfo content = response.Data;
 
 
-                // A null Data throws here even after a successful PUT, so the caller gets null
-                // instead of its own id.
-                System.Diagnostics.Trace.WriteLine("Otrzymałem odpowiedź " + content.ToJsonString(), "iPosLib");
+                System.Diagnostics.Trace.WriteLine("Otrzymałem odpowiedź " + content?.ToJsonString(), "iPosLib");
                 if (create == true)
                 {
                     return content._id;
                 } else
                 {
-                    // For an update the caller's id is kept, whatever id the reply holds.
-                    return order._id;
+                    // For an accepted update the caller's id is kept, whatever the reply holds.
+                    return response.IsSuccessful ? order._id : null;
                 }
                 
             }

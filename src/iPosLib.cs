@@ -105,15 +105,15 @@ namespace iPosLib
                 IRestResponse<CustomerInfo> response = client.Execute<CustomerInfo>(request);
                 var sentCustomer = response.Data;
 
-                Trace.WriteLine("Otrzymałem odpowiedź " + sentCustomer.ToJsonString(), "iPosLib");
+                Trace.WriteLine("Otrzymałem odpowiedź " + sentCustomer?.ToJsonString(), "iPosLib");
 
                 // Only a POST makes the server assign the id, so it is read from the reply. An
-                // update returns the caller's own id unchanged, whatever the reply holds.
+                // accepted update returns the caller's own id unchanged, whatever the reply holds.
                 if (isNew)
                 {
                     return sentCustomer._id;
                 }
-                return customer._id;
+                return response.IsSuccessful ? customer._id : null;
             }
             catch (Exception e)
             {

@@ -85,6 +85,7 @@ namespace iPosLib.Tests
             Assert.Equal("Stolik: 5", new OrderInfo { type = (int)OrderInfo.DocTypes.TABLE, table = new TableInfo { name = "5" } }.typeInfo());
             Assert.Equal("Dostawa: Jan Polna", new OrderInfo { type = (int)OrderInfo.DocTypes.CUSTOMER,
                 customer = new CustomerInfo { name = "Jan", address = new AddressInfo { street = "Polna" } } }.typeInfo());
+            Assert.Equal("Dostawa: Jan ", new OrderInfo { type = (int)OrderInfo.DocTypes.CUSTOMER, customer = new CustomerInfo { name = "Jan" } }.typeInfo());
             Assert.Equal("Pracownik: Ola", new OrderInfo { type = (int)OrderInfo.DocTypes.WORKER, worker = new WorkerInfo { name = "Ola" } }.typeInfo());
             Assert.Equal("", new OrderInfo { type = (int)OrderInfo.DocTypes.OPIS, description = "opis" }.typeInfo());
             Assert.Equal("", new OrderInfo { type = 9 }.typeInfo());

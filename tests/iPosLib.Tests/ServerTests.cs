@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Threading.Tasks;
 using iPosLib;
 using RestSharp;
 using Stubs;
@@ -91,10 +93,28 @@ namespace iPosLib.Tests
         {
             Assert.Null(GroupInfo.sendGroup(new GroupInfo { _id = "missing" }, server.Url));
             Assert.Null(WaiterInfo.sendWaiter(new WaiterInfo { _id = "missing" }, server.Url));
+            Assert.Null(OrderInfo.sendDocument(new OrderInfo { _id = "missing" }, server.Url));
 
             string silent = "http://127.0.0.1:" + PosServer.FreePort() + "/";
             Assert.Null(GroupInfo.sendGroup(new GroupInfo { name = "x" }, silent));
             Assert.Null(OrderInfo.getList(silent, ""));
+        }
+
+        [Fact]
+        public void UpdateAnsweredWithNoBodyKeepsTheCallersId()
+        {
+            string url = "http://127.0.0.1:" + PosServer.FreePort() + "/";
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add(url);
+                listener.Start();
+                _ = Task.Run(async () => { while (true) { var context = await listener.GetContextAsync(); context.Response.StatusCode = 204; context.Response.Close(); } });
+
+                Assert.Equal("o1", OrderInfo.sendDocument(new OrderInfo { _id = "o1" }, url));
+                Assert.Equal("d1", DocInfo.sendDocument(new DocInfo { _id = "d1" }, url));
+                Assert.Equal("i1", InvoiceInfo.sendDocument(new InvoiceInfo { _id = "i1" }, url));
+                Assert.Equal("c1", CustomerInfo.sendCustomer(new CustomerInfo { _id = "c1" }, url));
+            }
         }
     }
 }
