@@ -396,7 +396,8 @@ namespace iPosLib
                 Trace.WriteLine("Otrzymałem odpowiedź " + retDoc?.ToJsonString(), "iPosLib");
 
                 // For a POST the server assigns the id, so it is read from the response. For an
-                // accepted PUT the caller's own id is returned even if the response body held something else.
+                // accepted PUT the caller's own id is returned even if the response body held
+                // something else.
                 if (isPost) { 
                     return retDoc._id;
                 } else
