@@ -35,8 +35,7 @@ namespace iPosLib
         /// </summary>
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
 
         public static AddressInfo Deserialize(string jsonString)

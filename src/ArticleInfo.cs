@@ -71,8 +71,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
 
         public static ArticleInfo Deserialize(string jsonString)
@@ -108,7 +107,7 @@ namespace iPosLib
             {
                 // Execute reports transport and HTTP failures in the response rather than
                 // throwing, so errors show up here only as a null Data.
-                var response = (IRestResponse<ArticleInfo>)client.Execute<ArticleInfo>(request);
+                var response = client.Execute<ArticleInfo>(request);
                 ArticleInfo content = response.Data;
 
 

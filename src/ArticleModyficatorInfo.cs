@@ -29,8 +29,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
                 
         public static ArticleModyficatorInfo Deserialize(string jsonString)

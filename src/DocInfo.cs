@@ -118,9 +118,7 @@ namespace iPosLib
             // Data null, so callers can get null instead of an empty list.
             IRestResponse<List<DocInfo>> response = restClient.Execute<List<DocInfo>>(restRequest);
 
-            List<DocInfo> list = response.Data;
-
-            return list;
+            return response.Data;
         }
 
         /// <summary>

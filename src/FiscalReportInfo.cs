@@ -46,8 +46,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
                 
         public static FiscalReportInfo Deserialize(string jsonString)

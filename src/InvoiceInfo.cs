@@ -204,10 +204,7 @@ namespace iPosLib
             Trace.WriteLine("Wysyłam request " + server + request.Resource + "  Method: " + request.Method, "iPosLib");
 
             IRestResponse<List<InvoiceInfo>> response = restClient1.Execute<List<InvoiceInfo>>(request);
-            var result = response.Data;
-
-
-            return result;
+            return response.Data;
         }
 
         /// <summary>

@@ -43,8 +43,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
                 
         public static InvoiceLineInfo Deserialize(string jsonString)

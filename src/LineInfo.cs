@@ -244,10 +244,7 @@ namespace iPosLib
             Trace.WriteLine("Wysyłam request " + server + request.Resource + "  Method: " + request.Method, "iPosLib");
 
             IRestResponse<List<LineInfo>> response = restClient1.Execute<List<LineInfo>>(request);
-            var result = response.Data;
-
-
-            return result;
+            return response.Data;
         }
 
 

@@ -115,8 +115,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
                 
         public static OrderInfo Deserialize(string jsonString)
@@ -136,8 +135,7 @@ namespace iPosLib
 
             System.Diagnostics.Trace.WriteLine("Wysyłam request " + server + request.Resource + "  Method: " + request.Method, "iPosLib");
             var response = client.Execute<List<OrderInfo>>(request);
-            List<OrderInfo> content = response.Data;
-            return content;
+            return response.Data;
         }
 
         /// <summary>
@@ -168,7 +166,7 @@ namespace iPosLib
             
             try
             {
-                var response = (IRestResponse<OrderInfo>)client.Execute<OrderInfo>(request);
+                var response = client.Execute<OrderInfo>(request);
                 OrderInfo content = response.Data;
 
 

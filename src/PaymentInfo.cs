@@ -44,7 +44,6 @@ namespace iPosLib
         public static string sendPayment(PaymentInfo payment, string server)
         {
             RestClient restClient = new RestClient(server); 
-            bool isPost = false;
 
             IRestRequest restRequest;
             IRestResponse<PaymentInfo> response;
@@ -54,12 +53,9 @@ namespace iPosLib
             if (payment._id != null && payment._id !="")
             {
                 restRequest = new RestRequest("/payments/" + payment._id, Method.PUT);
-                isPost = false;
-                
             }
             else {
                 restRequest = new RestRequest("/payments", Method.POST);
-                isPost = true;
             }
 
             restRequest.RequestFormat = DataFormat.Json;

@@ -10,8 +10,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
 
         public static PosIdInfo Deserialize(string jsonString)

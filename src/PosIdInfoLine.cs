@@ -21,8 +21,7 @@ namespace iPosLib
 
         public string ToJsonString()
         {
-            string output = JsonConvert.SerializeObject(this);
-            return output;
+            return JsonConvert.SerializeObject(this);
         }
                 
         public static PosIdInfoLine Deserialize(string jsonString)

@@ -51,8 +51,6 @@ namespace iPosLib
         {
             RestClient restClient = new RestClient(server);
 
-            bool isPost = false;
-
             IRestRequest restRequest;
             IRestResponse<WaiterInfo> response;
 
@@ -61,12 +59,9 @@ namespace iPosLib
             if (waiter._id != null && waiter._id != "")
             {
                 restRequest = new RestRequest("/operators/" + waiter._id, Method.PUT);
-                isPost = false;
-                
             }
             else {
                 restRequest = new RestRequest("/operators", Method.POST);
-                isPost = true;
             }
 
             restRequest.RequestFormat = DataFormat.Json;

@@ -71,9 +71,7 @@ namespace iPosLib
             // Data is null when the reply body cannot be read as a customer list, so callers must
             // handle a null list as well as an empty one.
             IRestResponse<List<CustomerInfo>> response = client.Execute<List<CustomerInfo>>(request);
-            var toReturn = response.Data;
-
-            return toReturn;
+            return response.Data;
         }
 
         public static string sendCustomer(CustomerInfo customer, string server)
