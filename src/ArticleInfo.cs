@@ -28,7 +28,7 @@ namespace iPosLib
         private String _modTS;
         private bool _promote;
         private bool _isservice;
-        private bool _isinvoceservice;
+        private bool _isinvoiceservice;
         private bool _isdefaultinvoiceservice;
         private String _pkwiu;
         private bool _openprice;
@@ -54,11 +54,7 @@ namespace iPosLib
         public String modTS { get { return _modTS; } set { _modTS = value; } }
         public bool promote { get { return _promote; } set { _promote = value; } }
         public bool isservice { get { return _isservice; } set { _isservice = value; } }
-        /// <summary>
-        /// Property spelling sets the JSON key; the field name with the missing letter is never
-        /// serialized.
-        /// </summary>
-        public bool isinvoiceservice { get { return _isinvoceservice; } set { _isinvoceservice = value; } }
+        public bool isinvoiceservice { get { return _isinvoiceservice; } set { _isinvoiceservice = value; } }
         public bool isdefaultinvoiceservice { get { return _isdefaultinvoiceservice; } set { _isdefaultinvoiceservice = value; } }
         public string pkwiu { get { return _pkwiu; } set { _pkwiu = value; } }
         public bool openprice { get { return _openprice; } set { _openprice = value; } }

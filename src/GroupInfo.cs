@@ -101,7 +101,7 @@ namespace iPosLib
         /// </summary>
         public static string sendGroup(GroupInfo group, string server)
         {
-            RestClient restClient1 = new RestClient(server);
+            RestClient restClient = new RestClient(server);
 
 
 
@@ -126,7 +126,7 @@ namespace iPosLib
             // reaching the caller.
             try
             {
-                IRestResponse<GroupInfo> response = restClient1.Execute<GroupInfo>(request);
+                IRestResponse<GroupInfo> response = restClient.Execute<GroupInfo>(request);
                 var result = response.Data;
 
                 Trace.WriteLine("Otrzymałem odpowiedź " + result?.ToJsonString(), "iPosLib");

@@ -196,14 +196,14 @@ namespace iPosLib
         /// </summary>
         public static List<InvoiceInfo> getList(string server, string sciezka)
         {
-            RestClient restClient1 = new RestClient(server);
+            RestClient restClient = new RestClient(server);
 
             var request = new RestRequest("/invoices" + sciezka, Method.GET);
 
 
             Trace.WriteLine("Wysyłam request " + server + request.Resource + "  Method: " + request.Method, "iPosLib");
 
-            IRestResponse<List<InvoiceInfo>> response = restClient1.Execute<List<InvoiceInfo>>(request);
+            IRestResponse<List<InvoiceInfo>> response = restClient.Execute<List<InvoiceInfo>>(request);
             return response.Data;
         }
 
@@ -214,7 +214,7 @@ namespace iPosLib
         /// </summary>
         public static string sendDocument(InvoiceInfo invoice, string server)
         {
-            RestClient restClient1 = new RestClient(server);
+            RestClient restClient = new RestClient(server);
 
 
 
@@ -240,7 +240,7 @@ namespace iPosLib
 
             try
             {
-                IRestResponse<InvoiceInfo> response = restClient1.Execute<InvoiceInfo>(request);
+                IRestResponse<InvoiceInfo> response = restClient.Execute<InvoiceInfo>(request);
                 var result = response.Data;
 
                 Trace.WriteLine("Otrzymałem odpowiedź " + result?.ToJsonString(), "iPosLib");

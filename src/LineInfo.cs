@@ -210,14 +210,14 @@ namespace iPosLib
        /// </summary>
        public static List<LineInfo> getListForDocument(string server, string doc_id)
         {
-            RestClient restClient1 = new RestClient(server);
+            RestClient restClient = new RestClient(server);
 
             var request = new RestRequest("/docs/" + doc_id + "/lines", Method.GET);
 
 
             Trace.WriteLine("Wysyłam request " + server + request.Resource + "  Method: " + request.Method, "iPosLib");
 
-            IRestResponse<List<LineInfo>> response = restClient1.Execute<List<LineInfo>>(request);
+            IRestResponse<List<LineInfo>> response = restClient.Execute<List<LineInfo>>(request);
             var result = response.Data;
 
             // When RestSharp's own mapping yields nothing, the raw body is parsed again with
@@ -236,14 +236,14 @@ namespace iPosLib
         /// </summary>
         public static List<LineInfo> getListForOrder(string server, string order_id)
         {
-            RestClient restClient1 = new RestClient(server);
+            RestClient restClient = new RestClient(server);
 
             var request = new RestRequest("/orders/" + order_id + "/lines", Method.GET);
 
 
             Trace.WriteLine("Wysyłam request " + server + request.Resource + "  Method: " + request.Method, "iPosLib");
 
-            IRestResponse<List<LineInfo>> response = restClient1.Execute<List<LineInfo>>(request);
+            IRestResponse<List<LineInfo>> response = restClient.Execute<List<LineInfo>>(request);
             return response.Data;
         }
 
@@ -251,26 +251,26 @@ namespace iPosLib
         /// <summary>
         /// Orders by article_id, then lp, then serve_order, then _id. For example, two lines of the
         /// same article with lp 1 and 2 sort by lp. Strings use string.CompareTo, which is
-        /// culture-sensitive. A null article_id on this line, or a null leg, throws
+        /// culture-sensitive. A null article_id on this line, or a null argument, throws
         /// NullReferenceException.
         /// </summary>
-        public int CompareTo(LineInfo leg)
+        public int CompareTo(LineInfo other)
         {
-            int result = article_id.CompareTo(leg.article_id);
+            int result = article_id.CompareTo(other.article_id);
 
             if(result ==0)
             {
-                result = lp.CompareTo(leg.lp);
+                result = lp.CompareTo(other.lp);
             }
             if (result == 0)
             {
-                result = serve_order.CompareTo(leg.serve_order);
+                result = serve_order.CompareTo(other.serve_order);
             }
             if (result == 0)
             {
                 // Comparing _id last separates stored lines that agree on every earlier key.
                 // Reaching this step with a null _id on this line throws.
-                result = _id.CompareTo(leg._id);
+                result = _id.CompareTo(other._id);
             }
             return result;
 
