@@ -35,16 +35,17 @@ namespace Stubs
         /// <summary>Starts the server on a free loopback port.</summary>
         public static PosServer StartOnFreePort()
         {
-            return new PosServer("http://127.0.0.1:" + FreePort() + "/");
+            return new PosServer(FreeUrl());
         }
 
-        public static int FreePort()
+        /// <summary>A loopback URL on a port that nothing listens on.</summary>
+        public static string FreeUrl()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            return port;
+            return "http://127.0.0.1:" + port + "/";
         }
 
         public void Dispose()

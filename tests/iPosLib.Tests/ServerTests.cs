@@ -95,7 +95,7 @@ namespace iPosLib.Tests
             Assert.Null(WaiterInfo.sendWaiter(new WaiterInfo { _id = "missing" }, server.Url));
             Assert.Null(OrderInfo.sendDocument(new OrderInfo { _id = "missing" }, server.Url));
 
-            string silent = "http://127.0.0.1:" + PosServer.FreePort() + "/";
+            string silent = PosServer.FreeUrl();
             Assert.Null(GroupInfo.sendGroup(new GroupInfo { name = "x" }, silent));
             Assert.Null(OrderInfo.getList(silent, ""));
         }
@@ -103,7 +103,7 @@ namespace iPosLib.Tests
         [Fact]
         public void UpdateAnsweredWithNoBodyKeepsTheCallersId()
         {
-            string url = "http://127.0.0.1:" + PosServer.FreePort() + "/";
+            string url = PosServer.FreeUrl();
             using (var listener = new HttpListener())
             {
                 listener.Prefixes.Add(url);
